@@ -1,0 +1,45 @@
+/*
+ * Holds the attached Animator frozen for about one unscaled second. After that it sets the
+ * Animator's speed to the inverse of Time.timeScale, so animations keep real-time pace while the
+ * game runs in slow motion.
+ */
+using UnityEngine;
+
+public class AnimatorUnPauser : MonoBehaviour 
+{
+	private Animator _anim;
+	private AnimationState _state;
+	private float _realTime;
+
+	private float _initTImer = 1f;
+
+	public AnimatorUnPauser()
+	{
+
+	}
+
+	private void Start () 
+	{
+		_anim = transform.GetComponent<Animator>();
+		_anim.speed = 0f;
+	}
+	
+	private void Update () 
+	{
+		if (_initTImer > 0f)
+		{
+			_initTImer -= (Time.deltaTime / Time.timeScale);
+			return;
+		}
+
+		if (Time.timeScale != 1f)
+		{
+			// At a timeScale of 0.5 the speed becomes 2, so clips play at normal wall-clock pace.
+			_anim.speed = 1f / Time.timeScale;
+		}
+		else
+		{
+			_anim.speed = 1f;
+		}
+	}
+}

@@ -1,0 +1,103 @@
+/*
+ * Plays one clip from songs on the attached AudioSource. Whether music is on is kept in
+ * PlayerPrefs under "PlayMusic", and is on when the key is absent. play and stop both write that
+ * flag, and Start begins playback only when autoPlay is set and the flag is on.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class BgmData
+{
+	public string name;
+	public AudioClip audio;
+}
+
+public class BgmList : MonoBehaviour 
+{
+	public BgmData[] songs;
+	private static int __current = 0;
+	public int current = -1;
+
+	private AudioSource _src;
+
+	private bool _isPlaying;
+
+	public bool autoPlay = true;
+
+
+	// constructor
+	//
+	public BgmList()
+	{
+	}
+
+	// Awake
+	//
+	private void Awake()
+	{
+		_src = transform.GetComponent<AudioSource>();
+	}
+
+	// Use this for initialization
+	void Start () 
+	{
+		if (autoPlay && savedState == true)
+		{
+			play();
+		}
+	}
+
+	void Update()
+	{
+	}
+
+	public void play()
+	{
+		savedState = true;
+
+		// current starts at -1, so nothing plays until an index is set. _isPlaying keeps repeated
+		// calls from restarting the track.
+		if (current >= 0 && !_isPlaying)
+		{
+			setSongId(current);
+			_src.Play();
+			_isPlaying = true;
+		}
+	}
+
+	public void stop()
+	{
+		savedState = false;
+
+		_src.Stop();
+		_isPlaying = false;
+	}
+
+	public void setSongId(int idd)
+	{
+		current = idd;
+
+		// An out-of-range index is still stored, but the clip is left unchanged.
+		if (current >= 0 && current < songs.Length)
+			_src.clip = songs[idd].audio;
+	}
+
+	public bool savedState
+	{
+		get
+		{
+			if (PlayerPrefs.HasKey("PlayMusic"))
+			{
+				return PlayerPrefs.GetInt("PlayMusic") == 1;
+			}
+			else
+			{
+				return true;
+			}
+		}
+		set
+		{
+			PlayerPrefs.SetInt("PlayMusic", value ? 1 : 0);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+/*
+ * Component whose Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class LocApply : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+}

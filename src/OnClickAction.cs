@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class OnClickAction : MonoBehaviour {
+	
+	[SerializeField]
+	public EventDelegate[] actions;
+	
+	void OnClick()
+	{
+		//dowork
+		foreach (EventDelegate a in actions) {
+			a.Execute();
+		}
+	}
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class SmoothFollowCS : MonoBehaviour {
+	public float height = 5.0f;
+	public float heightDamping = 2.0f;
+	public float rotationDamping = 3.0f;
+	public Transform target;
+	public float distance = 10.0f;
+	public Vector3 lookAtOffset;
+	
+	// Use this for initialization
+	void Start () {
+		target = EnviromentController.instance.playerCar.transform;
+	}
+	
+	// Update is called once per frame
+	void LateUpdate () {
+
+		// Calculate the current rotation angles
+
+		if(!target)
+			return;
+		float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
+		
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
+		
+		// Damp the rotation around the y-axis
+		currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		
+		// Damp the height
+		currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+		
+		// Convert the angle into a rotation
+		Quaternion currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
+		
+		// Set the position of the camera on the x-z plane to:
+		// distance meters behind the target
+		transform.position = target.position;
+		transform.position -= currentRotation * Vector3.forward * distance;
+		
+		// Set the height of the camera
+		Vector3 cameraPos = transform.position;
+		cameraPos.y = currentHeight;
+		transform.position = cameraPos;
+		
+		// Always look at the target
+		
+		
+		Vector3 lookTarget = target.transform.position;
+		lookTarget += lookAtOffset;
+		transform.LookAt (lookTarget);
+	}
+}

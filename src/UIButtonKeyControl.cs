@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class UIButtonKeyControl : MonoBehaviour 
+{
+
+	public enum DirectionInput
+	{
+		None,Left,Right,Up,Down
+	}
+
+	//input-wrapper
+	InControl.InputDevice iman;
+	public InControl.InputControlType inputType;
+	public bool useMulti;
+	public InControl.InputControlType[] multiInput;
+	public DirectionInput direction = DirectionInput.None;
+
+	// Use this for initialization
+	void Start () {
+		iman = SuperInput.device;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(inputType!=InControl.InputControlType.None)
+			if(iman.GetControl(inputType).WasPressed)
+			{
+				doAction();
+			}
+
+		if(useMulti)
+		{
+			foreach (InControl.InputControlType  key in multiInput) {
+				if(iman.GetControl(key).WasPressed)
+				{
+					doAction();
+				}
+			}
+		}
+		if(direction!=DirectionInput.None)
+		{
+			switch(direction)
+			{
+			case DirectionInput.Left : if(iman.Direction.Left.WasPressed) doAction(); break;
+			case DirectionInput.Right : if(iman.Direction.Right.WasPressed) doAction(); break;
+			case DirectionInput.Up : if(iman.Direction.Up.WasPressed) doAction(); break;
+			case DirectionInput.Down : if(iman.Direction.Down.WasPressed) doAction(); break;
+			}
+		}
+	}
+
+	public void doAction()
+	{
+		gameObject.SendMessage("OnClick",true);
+	}
+}
