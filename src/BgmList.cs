@@ -12,7 +12,7 @@ public class BgmData
 	public AudioClip audio;
 }
 
-public class BgmList : MonoBehaviour 
+public class BgmList : SongManager 
 {
 	public BgmData[] songs;
 	private static int __current = 0;
@@ -36,6 +36,7 @@ public class BgmList : MonoBehaviour
 	private void Awake()
 	{
 		_src = transform.GetComponent<AudioSource>();
+		_instance = this;
 	}
 
 	// Use this for initialization
@@ -62,6 +63,7 @@ public class BgmList : MonoBehaviour
 			setSongId(current);
 			_src.Play();
 			_isPlaying = true;
+			songChanged();
 		}
 	}
 
@@ -71,6 +73,14 @@ public class BgmList : MonoBehaviour
 
 		_src.Stop();
 		_isPlaying = false;
+		soundStopped();
+	}
+
+	public override bool SongIsPlaying { get { return _isPlaying; } }
+
+	public override string songLocalizedName
+	{
+		get { return _isPlaying && current < songs.Length ? Localization.Get(songs[current].name) : "Off"; }
 	}
 
 	public void setSongId(int idd)

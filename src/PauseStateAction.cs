@@ -1,0 +1,5 @@
+// What UIPauseStater does to its widget when the pause state changes.
+public enum PauseStateAction
+{
+	DisableButton
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class RulesTests
+{
+    public RulesTests()
+    {
+        EngineHost.Reset();
+        PlayerPrefs.path = System.IO.Path.GetTempFileName();
+        PlayerPrefs.Reload();
+    }
+
+    static BgmList newBgm()
+    {
+        GameObject go = new GameObject("bgm", typeof(AudioSource));
+        BgmList bgm = go.AddComponent<BgmList>();
+        bgm.songs = new[] { new BgmData { name = "song_1", audio = new AudioClip() } };
+        return bgm;
+    }
+
+    [Fact]
+    public void BgmList_stop_saves_music_off_and_a_new_list_reads_it()
+    {
+        BgmList bgm = newBgm();
+        Assert.True(bgm.savedState);
+        bgm.current = 0;
+        bgm.play();
+        Assert.True(bgm.GetComponent<AudioSource>().isPlaying);
+        bgm.stop();
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayMusic"));
+        Assert.False(newBgm().savedState);
+    }
+}
