@@ -314,9 +314,10 @@ public static class Localization
 
 // ---------------- HUDText ----------------
 
-public static class HUDRoot
+public class HUDRoot : MonoBehaviour
 {
     public static GameObject go;
+    protected void Awake() { go = gameObject; }
 }
 
 public class UIFollowTarget : MonoBehaviour

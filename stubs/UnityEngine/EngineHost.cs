@@ -316,6 +316,19 @@ namespace UnityEngine
             if (f.IsStatic || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
+        /// <summary>Gives null serialized arrays, lists and classes an empty value, as the engine's serializer does.</summary>
+        internal static void InitSerialized(object o)
+        {
+            for (Type t = o.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!serialized(f) || f.GetValue(o) != null || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(string)) continue;
+                    if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if ((f.FieldType.IsGenericType || f.FieldType.IsSerializable) && !f.FieldType.IsAbstract && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(o, Activator.CreateInstance(f.FieldType));
+                }
+        }
+
         static void copyFields(object src, object dst, Type stop, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType)

@@ -79,6 +79,7 @@ namespace UnityEngine
             foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(rc.type) == null) AddComponent(rc.type);
             Component c = (Component)Activator.CreateInstance(t);
+            EngineHost.InitSerialized(c);
             c.attach(this);
             components.Add(c);
             EngineHost.ComponentAdded(c);
