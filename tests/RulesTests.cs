@@ -32,4 +32,15 @@ public class RulesTests
         Assert.Equal(0, PlayerPrefs.GetInt("PlayMusic"));
         Assert.False(newBgm().savedState);
     }
+
+    [Fact]
+    public void BgmList_plays_nothing_without_a_song_and_keeps_the_clip_on_a_bad_index()
+    {
+        BgmList bgm = newBgm();
+        bgm.play();
+        Assert.False(bgm.GetComponent<AudioSource>().isPlaying);
+        bgm.setSongId(0);
+        bgm.setSongId(5);
+        Assert.Same(bgm.songs[0].audio, bgm.GetComponent<AudioSource>().clip);
+    }
 }

@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// One test a job, driving the scenes as the example program builds and runs them.
+public class JobTests
+{
+    readonly List<string> logs = new List<string>();
+
+    public JobTests() { Application.logMessageReceived += (m, s, t) => logs.Add(m); }
+
+    public static void Start(string level)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.path = System.IO.Path.GetTempFileName();
+        PlayerPrefs.Reload();
+        Scenes.Register();
+        Application.LoadLevel(level);
+        EngineHost.Frame();
+    }
+    static void Run(string command) { Program.Run(command); }
+    static GameObject Find(string name) { return EngineHost.Objects().First(g => g.name == name); }
+    static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void Language_menu_saves_the_choice_and_loads_the_main_menu()
+    {
+        Start("LanguageMenu");
+        Run("click Arabic");
+        Run("wait 2");
+        Assert.Equal("AR", PlayerPrefs.GetString("language"));
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void Main_menu_loads_the_car_selection_on_a_key()
+    {
+        Start("MainMenu");
+        Run("wait 4");
+        Assert.True(Find("MenuMusic").GetComponent<AudioSource>().volume > 0.9f);
+        Run("key Space");
+        Run("wait 3");
+        Assert.Equal("CarSelection", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void Car_selection_saves_the_choices_and_starts_the_game()
+    {
+        SelScreenCont.selected = 0;
+        Start("CarSelection");
+        Run("key LeftArrow");
+        Assert.Equal(2, SelScreenCont.selected);
+        Run("click Stickers");
+        Run("click no-sticker");
+        Assert.Equal("", PlayerPrefs.GetString("back-sticker"));
+        Run("click Plates");
+        EngineHost.Objects().Where(g => g.name == "PlateItem(Clone)").ElementAt(2).SendMessage("OnClick");
+        Assert.Equal("plate_vip", PlayerPrefs.GetString("selected_plate"));
+        Run("click EditName");
+        Run("type Sami");
+        Assert.Equal("Sami", PlayerPrefs.GetString("player_name"));
+        Run("frames 2");
+        Assert.Contains(logs, l => l.StartsWith("Analytics: Selections") && l.Contains("CarSelecter=2"));
+        Assert.Equal("GameScene", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void Driving_steers_switches_camera_and_collects_coins()
+    {
+        Start("GameScene");
+        CarController car = EnviromentController.instance.playerCar;
+        Run("tilt 0.5");
+        Run("wait 1");
+        Run("tilt 0");
+        Assert.True(car.transform.position.x > 0.1f);
+        Assert.True(car.transform.position.z > 8f && car.speed > 9f);
+        Run("key C");
+        Assert.True(Find("TopCam").activeSelf);
+        Start("GameScene");
+        HUDText hud = Find("HUDText").GetComponent<HUDText>();
+        bool sawHud = false;
+        for (int i = 0; i < 600 && EnviromentController.scoreHandler.score < 100; i++) { EngineHost.Frame(); sawHud |= hud.entries.Any(e => e.text == "+100"); }
+        Assert.True(EnviromentController.scoreHandler.score >= 100);
+        Assert.True(sawHud);
+    }
+
+    [Fact]
+    public void Pause_stops_time_disables_buttons_and_saves_the_control_type()
+    {
+        Start("GameScene");
+        Run("click PauseButton");
+        Run("frames 2");
+        Assert.True(Time.timeScale < 0.001f);
+        Assert.False(Find("PauseButton").GetComponent<UIButton>().isEnabled);
+        Run("click TouchToggle");
+        Assert.Equal(1, PlayerPrefs.GetInt("useTouchInput"));
+        Assert.Equal(Localization.Get("control_touch"), Text("ControlDescription"));
+        Run("click Resume");
+        Assert.Equal(1f, Time.timeScale);
+        Run("click PauseButton");
+        Run("click ChangeCar");
+        Run("frames 1");
+        Assert.Equal("CarSelection", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void Losing_opens_the_end_panel_and_restart_resets_the_run()
+    {
+        Start("GameScene");
+        Run("wait 12");
+        GameObject end = Find("EndPanel");
+        Assert.True(end.activeSelf);
+        int score = EnviromentController.scoreHandler.score;
+        Assert.Equal(score.ToString(), Text("EndScore"));
+        Assert.Contains(logs, l => l.StartsWith("Ad stand-in"));
+        Run("click Restart");
+        Assert.False(end.activeSelf);
+        Assert.Equal(0, EnviromentController.scoreHandler.score);
+        Assert.False(EnviromentController.instance.playerCar.losing);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void Leaderboard_lists_the_server_scores_and_shows_a_network_error()
+    {
+        int port = ScoreRules.FreePort();
+        ScoreServer server = new ScoreServer(port, 7, "sa");
+        server.Start();
+        Scenes.scoreUrl = "http://127.0.0.1:" + port + "/score/score.php";
+        Scenes.secret = 7;
+        Start("GameScene");
+        ScoreSystem.INSTANCE.submitScore("Sami", 1234);
+        ScoreRules.Until(() => !ScoreSystem.INSTANCE.isSubmitting);
+        Find("HighscorePanel").GetComponent<ActivateObject>().Activate();
+        ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)"));
+        GUI_ScoreEntry row = Find("ScoreItem(Clone)").GetComponent<GUI_ScoreEntry>();
+        Assert.Equal(new[] { "1.", "Sami", "1234", "sa" }, new[] { row.lblPosition.text, row.lblName.text, row.lblScore.text, row.sprFlag.spriteName });
+        Assert.Equal(Color.green, row.lblName.color);
+        server.Stop();
+        Run("click SpanAll");
+        ScoreRules.Until(() => Find("NetworkError").activeSelf);
+        Scenes.scoreUrl = "http://127.0.0.1:8080/score/score.php";
+        Scenes.secret = 0;
+    }
+
+    [Fact]
+    public void Music_toggle_saves_the_setting_and_the_player_shows_the_song()
+    {
+        Start("GameScene");
+        Run("frames 2");
+        Assert.Equal(Localization.Get("song_1"), Text("SongName"));
+        Run("click MusicToggle");
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayMusic"));
+        Assert.Equal("Off", Text("SongName"));
+    }
+
+    [Fact]
+    public void Arabic_labels_are_shaped_right_to_left()
+    {
+        Start("LanguageMenu");
+        string shown = (string)typeof(UnityEngine.UI.Text).GetField("m_Text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Find("TitleForced").GetComponent<UnityEngine.UI.Text>());
+        Assert.Equal("\uFE94\uFEF4\uFE91\uFEAE\uFECC\uFEDF\uFE8D", shown);
+    }
+
+    [Fact]
+    public void Playground_behaviours_run()
+    {
+        Start("Playground");
+        Run("wait 7");
+        Assert.Contains("counter: 10", logs);
+        Assert.Equal("done", logs.Last(l => l == "done" || l.StartsWith("counter")));
+        Assert.Contains(PlayerPrefs.GetString("userUniqueId"), logs);
+        Run("click ClickBlock");
+        Assert.Contains("Clicked: ClickBlock", logs);
+    }
+}
