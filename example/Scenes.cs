@@ -135,11 +135,12 @@ public static class Scenes
     {
         GameObject car = Obj(name);
         Rigidbody rb = Add<Rigidbody>(car);
-        rb.mass = 100f;
+        rb.mass = 70f;
         BoxCollider body = Add<BoxCollider>(car);
         body.size = new Vector3(2f, 1.2f, 4.5f);
         body.center = new Vector3(0f, 0.8f, 0f);
         CarController cc = Add<CarController>(car);
+        cc.desiredSpeed = 25f;
         cc.accidentSound = Sound(Obj("AccidentSound", car));
         Transform[] wheels = new Transform[4];
         WheelCollider[] colliders = new WheelCollider[4];
@@ -251,13 +252,6 @@ public static class Scenes
         Add<UITexture>(plateItem);
         Add<PlateSelectorItem>(plateItem);
         psc.itemPrefab = EngineHost.MakePrefab(plateItem);
-
-        UIInput nameInput = Input("NameInput", ui);
-        NameEdit ne = Add<NameEdit>(nameInput.gameObject);
-        ne.nameLabel = nameInput.label;
-        nameInput.onSubmit.Add(Call(ne, "OnSubmit"));
-        nameInput.onChange.Add(Call(ne, "OnChange"));
-        Button("EditName", ui, Call(ne, "StartEditting"));
     }
     static PlateData Plate(string id) { return new PlateData { id = id, texture = new Texture2D { name = id } }; }
 
@@ -283,7 +277,7 @@ public static class Scenes
         GameObject ui = Obj("UI");
         GameObject env = Obj("Enviroment");
         ScoreHandler sh = Add<ScoreHandler>(env);
-        sh.actionBarMultiplier = 0.002f;
+        sh.actionBarMultiplier = 0.0003f;
         sh.actionBarUi = Add<UIProgressBar>(Obj("ActionBar", ui));
         sh.scoreUi = Label("Score", ui, "0");
         EnviromentController ec = Add<EnviromentController>(env);
@@ -308,6 +302,7 @@ public static class Scenes
         // the end panel, with the leaderboard it opens
         ActivateObject end = Panel("EndPanel", ui, false);
         end.GetComponent<TweenAlpha>().duration = 0.5f;
+        end.autoDeactivate = true;
         ActivateObject high = Panel("HighscorePanel", ui, false);
         EndPanel ep = Add<EndPanel>(end.gameObject);
         ep.scoreLabel = Label("EndScore", end.gameObject);
@@ -317,6 +312,13 @@ public static class Scenes
         Button("ShowScores", end.gameObject, Call(ep, "showScores"));
         Button("CloseScores", high.gameObject, Call(high, "Deactivate"), Call(end, "tweenActivate"));
         Leaderboard(high.gameObject, ss);
+        UIInput nameInput = Input("NameInput", high.gameObject);
+        NameEdit ne = Add<NameEdit>(nameInput.gameObject);
+        ne.scoreHandler = sh;
+        ne.nameLabel = nameInput.label;
+        nameInput.onSubmit.Add(Call(ne, "OnSubmit"));
+        nameInput.onChange.Add(Call(ne, "OnChange"));
+        Button("EditName", high.gameObject, Call(ne, "StartEditting"));
 
         GameObject selector = Obj("CarSelector", null);
         CarSelector csel = Add<CarSelector>(selector);

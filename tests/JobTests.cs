@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -55,34 +56,49 @@ public class JobTests
         Run("click no-sticker");
         Assert.Equal("", PlayerPrefs.GetString("back-sticker"));
         Run("click Plates");
-        EngineHost.Objects().Where(g => g.name == "PlateItem(Clone)").ElementAt(2).SendMessage("OnClick");
-        Assert.Equal("plate_vip", PlayerPrefs.GetString("selected_plate"));
-        Run("click EditName");
-        Run("type Sami");
-        Assert.Equal("Sami", PlayerPrefs.GetString("player_name"));
+        Run("click PlateItem(Clone) 2");
+        Assert.Equal("plate_jeddah", PlayerPrefs.GetString("selected_plate"));
+        Run("click BackTextInput");
+        Run("type Hello");
+        Assert.Equal("Hello", PlayerPrefs.GetString("back-text"));
         Run("frames 2");
         Assert.Contains(logs, l => l.StartsWith("Analytics: Selections") && l.Contains("CarSelecter=2"));
         Assert.Equal("GameScene", Application.loadedLevelName);
+        CarController car = EnviromentController.instance.playerCar;
+        Assert.Equal("Hello", car.GetComponent<BackDecals>().textDecals.text);
+        Assert.Equal("plate_jeddah", car.GetComponentInChildren<PlateController>().GetComponent<MeshRenderer>().sharedMaterial.mainTexture.name);
     }
 
     [Fact]
-    public void Driving_steers_switches_camera_and_collects_coins()
+    public void Driving_jam_flips_lean_the_car_snap_it_back_and_it_drives_on()
     {
-        Start("GameScene");
-        CarController car = EnviromentController.instance.playerCar;
-        Run("tilt 0.5");
-        Run("wait 1");
-        Run("tilt 0");
-        Assert.True(car.transform.position.x > 0.1f);
-        Assert.True(car.transform.position.z > 8f && car.speed > 9f);
+        Start("LanguageMenu");
+        float minRoll = 0f, maxRoll = 0f;
+        HashSet<string> hud = new HashSet<string>();
+        Action sample = () =>
+        {
+            CarController car = EnviromentController.instance != null ? EnviromentController.instance.playerCar : null;
+            if (car == null) return;
+            float roll = Mathf.DeltaAngle(0f, car.transform.localEulerAngles.z);
+            minRoll = Math.Min(minRoll, roll); maxRoll = Math.Max(maxRoll, roll);
+            Assert.InRange(car.transform.position.y, -0.5f, 2.5f);
+            Assert.True(car.speed <= car.totalMaxSpeed);
+            Assert.True(EnviromentController.scoreHandler.score > 300 || !EngineHost.Objects().Any(g => g.GetComponent<NPCCar>() != null));
+            foreach (HUDText.Entry e in Find("HUDText").GetComponent<HUDText>().entries) hud.Add(e.text);
+        };
+        EngineHost.earlyUpdate += sample;
+        try { foreach (string line in System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "drive.txt"))) Run(line); }
+        finally { EngineHost.earlyUpdate -= sample; }
+        CarController player = EnviromentController.instance.playerCar;
+        Assert.True(maxRoll >= 20f && minRoll <= -20f);
+        Assert.Equal(16, logs.Count(l => l == "snap"));
+        Assert.InRange(Mathf.DeltaAngle(0f, player.transform.localEulerAngles.z), -10f, 10f);
+        Assert.True(player.transform.position.z > 1500f && !player.losing);
+        Assert.Contains("+100", hud);
+        Assert.Contains("+5000", hud);
+        Assert.Contains(logs, l => l == "new npc");
         Run("key C");
         Assert.True(Find("TopCam").activeSelf);
-        Start("GameScene");
-        HUDText hud = Find("HUDText").GetComponent<HUDText>();
-        bool sawHud = false;
-        for (int i = 0; i < 600 && EnviromentController.scoreHandler.score < 100; i++) { EngineHost.Frame(); sawHud |= hud.entries.Any(e => e.text == "+100"); }
-        Assert.True(EnviromentController.scoreHandler.score >= 100);
-        Assert.True(sawHud);
     }
 
     [Fact]
@@ -108,7 +124,7 @@ public class JobTests
     public void Losing_opens_the_end_panel_and_restart_resets_the_run()
     {
         Start("GameScene");
-        Run("wait 12");
+        Run("wait 45");
         GameObject end = Find("EndPanel");
         Assert.True(end.activeSelf);
         int score = EnviromentController.scoreHandler.score;
@@ -122,7 +138,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Leaderboard_lists_the_server_scores_and_shows_a_network_error()
+    public void Leaderboard_lists_the_server_scores_renames_the_run_and_shows_a_network_error()
     {
         int port = ScoreRules.FreePort();
         ScoreServer server = new ScoreServer(port, 7, "sa");
@@ -130,15 +146,23 @@ public class JobTests
         Scenes.scoreUrl = "http://127.0.0.1:" + port + "/score/score.php";
         Scenes.secret = 7;
         Start("GameScene");
-        ScoreSystem.INSTANCE.submitScore("Sami", 1234);
-        ScoreRules.Until(() => !ScoreSystem.INSTANCE.isSubmitting);
-        Find("HighscorePanel").GetComponent<ActivateObject>().Activate();
-        ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)"));
+        Run("wait 45");
+        int run = EnviromentController.scoreHandler.score;
+        Assert.True(run > 0);
+        Run("click ShowScores");
+        Run("wait 1");
+        Run("type Sami");
+        Assert.Equal("Player", PlayerPrefs.GetString("player_name"));
+        Run("click EditName");
+        Run("type Sami");
+        Assert.Equal("Sami", PlayerPrefs.GetString("player_name"));
+        Run("click SpanAll");
+        ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)" && g.GetComponent<GUI_ScoreEntry>().lblName.text == "Sami"));
         GUI_ScoreEntry row = Find("ScoreItem(Clone)").GetComponent<GUI_ScoreEntry>();
-        Assert.Equal(new[] { "1.", "Sami", "1234", "sa" }, new[] { row.lblPosition.text, row.lblName.text, row.lblScore.text, row.sprFlag.spriteName });
+        Assert.Equal(new[] { "1.", "Sami", run.ToString(), "sa" }, new[] { row.lblPosition.text, row.lblName.text, row.lblScore.text, row.sprFlag.spriteName });
         Assert.Equal(Color.green, row.lblName.color);
         server.Stop();
-        Run("click SpanAll");
+        Run("click SpanDay");
         ScoreRules.Until(() => Find("NetworkError").activeSelf);
         Scenes.scoreUrl = "http://127.0.0.1:8080/score/score.php";
         Scenes.secret = 0;

@@ -1,8 +1,10 @@
 /*
  * Stand-in for the Unity engine: the built-in components and assets that the scripts use.
- * Physics is simple rigid-body motion: forces change velocity, wheel colliders drive, brake and
- * steer their body, and overlapping colliders raise OnTriggerEnter/OnTriggerStay and
- * OnCollisionEnter without pushing anything apart. Audio only records its state and nothing is
+ * Physics is simple rigid-body motion: gravity and forces change velocity, torques turn a body
+ * through the inertia of its collider box, its wheels (or its collider's bottom) rest on the static
+ * colliders under them as damped springs, wheels on the ground drive, brake and steer the body, and
+ * overlapping colliders raise OnTriggerEnter/OnTriggerStay and OnCollisionEnter without pushing
+ * anything apart. Audio only records its state and nothing is
  * rendered. Analytics only logs its events.
  */
 using System;
@@ -35,9 +37,18 @@ namespace UnityEngine
         public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * f, mode); }
         public void AddRelativeTorque(float x, float y, float z)
         {
-            if (isKinematic) return;
-            angularVelocity += transform.rotation * new Vector3(x, y, z) * (Time.fixedDeltaTime / mass);
-            if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+            if (!isKinematic) addTorque(transform.rotation * new Vector3(x, y, z), Time.fixedDeltaTime);
+        }
+
+        /// <summary>The first solid, non-wheel collider on the body: its center is the center of mass, its size gives the inertia.</summary>
+        internal Collider body { get { return Array.Find(GetComponents<Collider>(), c => !c.isTrigger && !(c is WheelCollider)); } }
+        internal void addTorque(Vector3 torque, float dt)
+        {
+            Collider b = body;
+            Vector3 s = b == null ? Vector3.one : Vector3.Scale(b.halfSize * 2f, transform.lossyScale);
+            Vector3 inertia = new Vector3(s.y * s.y + s.z * s.z, s.x * s.x + s.z * s.z, s.x * s.x + s.y * s.y) * (mass / 12f);
+            Vector3 local = Quaternion.Inverse(transform.rotation) * torque;
+            angularVelocity += transform.rotation * new Vector3(local.x / inertia.x, local.y / inertia.y, local.z / inertia.z) * dt;
         }
     }
 
@@ -106,13 +117,16 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider> colliders = new List<Collider>();
+            List<Rigidbody> bodies = new List<Rigidbody>();
             foreach (GameObject go in EngineHost.scene.ToArray())
             {
                 if (!go.activeInHierarchy) continue;
                 Rigidbody rb = go.GetComponent<Rigidbody>();
-                if (rb != null && !rb.isKinematic) move(rb, dt);
+                if (rb != null && !rb.isKinematic) bodies.Add(rb);
                 foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled && !(c is WheelCollider)) colliders.Add(c);
             }
+            List<Collider> ground = colliders.FindAll(c => !c.isTrigger && c.attachedRigidbody == null);
+            foreach (Rigidbody rb in bodies) move(rb, ground, dt);
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -134,11 +148,38 @@ namespace UnityEngine
             touching.UnionWith(now);
         }
 
-        static void move(Rigidbody rb, float dt)
+        static void move(Rigidbody rb, List<Collider> ground, float dt)
         {
-            WheelCollider[] wheels = rb.GetComponentsInChildren<WheelCollider>();
             Transform t = rb.transform;
-            if (wheels.Length > 0)
+            Collider body = rb.body;
+            Vector3 localCom = Vector3.Scale(t.lossyScale, body != null ? body.center : Vector3.zero), com = t.position + t.rotation * localCom;
+            WheelCollider[] wheels = rb.GetComponentsInChildren<WheelCollider>();
+            rb.velocity += new Vector3(0f, -9.81f, 0f) * dt;
+
+            // Each wheel, or the collider's bottom when there are none, rests on the ground under it
+            // as a spring that sags 5 cm under the body's weight, damped at about 0.7 of critical.
+            int n = Math.Max(wheels.Length, 1);
+            bool grounded = false;
+            for (int i = 0; i < n && (wheels.Length > 0 || body != null); i++)
+            {
+                Vector3 p = wheels.Length > 0 ? wheels[i].transform.position : com;
+                float reach = wheels.Length > 0 ? wheels[i].radius : body.halfSize.y * t.lossyScale.y, top = float.NegativeInfinity;
+                foreach (Collider g in ground)
+                {
+                    Vector3 min, max;
+                    g.bounds(out min, out max);
+                    if (p.x >= min.x && p.x <= max.x && p.z >= min.z && p.z <= max.z && max.y <= p.y) top = Math.Max(top, max.y);
+                }
+                float depth = top - (p.y - reach);
+                if (depth <= 0f) continue;
+                grounded = true;
+                Vector3 at = new Vector3(p.x, top, p.z) - com;
+                float force = Math.Max(0f, rb.mass / n * (200f * depth - 20f * (rb.velocity + Vector3.Cross(rb.angularVelocity, at)).y));
+                rb.velocity += Vector3.up * (force / rb.mass * dt);
+                rb.addTorque(Vector3.Cross(at, Vector3.up * force), dt);
+            }
+
+            if (wheels.Length > 0 && grounded)
             {
                 float motor = 0, brake = 0, steer = 0, minZ = float.MaxValue, maxZ = float.MinValue;
                 foreach (WheelCollider w in wheels)
@@ -149,17 +190,20 @@ namespace UnityEngine
                     minZ = Math.Min(minZ, z); maxZ = Math.Max(maxZ, z);
                 }
                 float wheelBase = Math.Max(maxZ - minZ, 1f);
-                Vector3 fwd = t.forward;
+                // the wheels push along the level heading only, and hold the body against sliding sideways
+                Vector3 fwd = new Vector3(t.forward.x, 0f, t.forward.z).normalized;
                 float speed = Vector3.Dot(rb.velocity, fwd) + motor / rb.mass * dt;
                 speed = Mathf.MoveTowards(speed, 0f, brake / rb.mass * dt);
-                float yaw = speed * (float)Math.Tan(steer * Mathf.Deg2Rad) / wheelBase * Mathf.Rad2Deg * dt;
-                t.rotation = Quaternion.AngleAxis(yaw, Vector3.up) * t.rotation;
-                rb.velocity = t.forward * speed + Vector3.up * rb.velocity.y;
+                Quaternion turn = Quaternion.AngleAxis(speed * (float)Math.Tan(steer * Mathf.Deg2Rad) / wheelBase * Mathf.Rad2Deg * dt, Vector3.up);
+                t.rotation = turn * t.rotation;
+                rb.angularVelocity = turn * rb.angularVelocity;
+                rb.velocity = turn * fwd * speed + Vector3.up * rb.velocity.y;
             }
-            t.position += rb.velocity * dt;
+            if (rb.angularVelocity.magnitude > rb.maxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * rb.maxAngularVelocity;
             float w2 = rb.angularVelocity.magnitude;
             if (w2 > 0f) t.rotation = Quaternion.AngleAxis(w2 * dt * Mathf.Rad2Deg, rb.angularVelocity) * t.rotation;
             rb.angularVelocity *= 1f / (1f + rb.angularDrag * dt);
+            t.position = com + rb.velocity * dt - t.rotation * localCom;
         }
 
         static bool overlap(Collider a, Collider b)

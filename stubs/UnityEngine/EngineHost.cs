@@ -143,9 +143,10 @@ namespace UnityEngine
             Build(levels[index].Value);
         }
 
-        /// <summary>Runs one frame of frameTime real seconds.</summary>
+        /// <summary>Runs one frame of frameTime real seconds; it lasts that long in real time while a WWW request is under way.</summary>
         public static void Frame()
         {
+            if (WWW.pending > 0) System.Threading.Thread.Sleep((int)(frameTime * 1000f));
             if (pendingLevel != null) { object l = pendingLevel; pendingLevel = null; loadNow(l); }
             Time.unscaledDeltaTime = frameTime;
             Time.realtimeSinceStartup += frameTime;

@@ -159,9 +159,11 @@ namespace UnityEngine
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task<string> task;
         string _error;
+        internal static int pending;
 
         public WWW(string url, WWWForm form)
         {
+            Interlocked.Increment(ref pending);
             task = post(url, form);
         }
         async Task<string> post(string url, WWWForm form)
@@ -176,6 +178,7 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { _error = e.Message; return string.Empty; }
+            finally { Interlocked.Decrement(ref pending); }
         }
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return isDone ? _error : null; } }
