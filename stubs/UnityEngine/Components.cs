@@ -4,8 +4,8 @@
  * through the inertia of its collider box, its wheels (or its collider's bottom) rest on the static
  * colliders under them as damped springs, wheels on the ground drive, brake and steer the body, and
  * overlapping colliders raise OnTriggerEnter/OnTriggerStay and OnCollisionEnter without pushing
- * anything apart. Audio only records its state and nothing is
- * rendered. Analytics only logs its events.
+ * anything apart. Audio only records its state and nothing is rendered. Analytics only logs its
+ * events.
  */
 using System;
 using System.Collections.Generic;
