@@ -2,7 +2,7 @@
  * Shows and hides a GameObject, optionally fading it with its TweenAlpha. tweenActivate fades in
  * from 0. tweenDeactivate fades out from 1, and when that tween finishes the linked objects fade
  * in and onDeactivated fires. With autoDeactivate, Update turns the object off once the widget is
- * fully transparent and no tween is running, and that also triggers the linked objects.
+ * fully transparent and no tween is running, and that alone triggers the linked objects, once.
  * disableEvents and enableEvents switch colliders on the object and its children.
  */
 using UnityEngine;
@@ -116,7 +116,8 @@ public class ActivateObject : MonoBehaviour {
 
 	void onTweenDeactivateFinished()
 	{
-		activateOthers();
+		// With autoDeactivate, the Deactivate that Update runs next triggers them.
+		if(!autoDeactivate) activateOthers();
 		tw.onFinished.Remove(_onTweenFinished);
 	}
 

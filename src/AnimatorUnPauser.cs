@@ -1,7 +1,7 @@
 /*
  * Holds the attached Animator frozen for about one unscaled second. After that it sets the
  * Animator's speed to the inverse of Time.timeScale, so animations keep real-time pace while the
- * game runs in slow motion.
+ * game runs in slow motion (not while time is stopped at a scale of 0).
  */
 using UnityEngine;
 
@@ -28,11 +28,12 @@ public class AnimatorUnPauser : MonoBehaviour
 	{
 		if (_initTImer > 0f)
 		{
-			_initTImer -= (Time.deltaTime / Time.timeScale);
+			_initTImer -= Time.unscaledDeltaTime;
 			return;
 		}
 
-		if (Time.timeScale != 1f)
+		// A time scale of 0 has no inverse; the Animator then keeps speed 1 and stands still.
+		if (Time.timeScale != 1f && Time.timeScale > 0f)
 		{
 			// At a timeScale of 0.5 the speed becomes 2, so clips play at normal wall-clock pace.
 			_anim.speed = 1f / Time.timeScale;

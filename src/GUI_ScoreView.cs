@@ -47,6 +47,11 @@ public class GUI_ScoreView : MonoBehaviour {
 
 	void OnEnable()
 	{
+		// The first OnEnable comes before Start, so an unassigned scoreSystem is looked up here too.
+		if(scoreSystem == null)
+		{
+			scoreSystem = ScoreSystem.INSTANCE;
+		}
 		getScores();
 		EnviromentController.paused = true; 
 	}

@@ -17,9 +17,8 @@ public class LoadingAnim : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Dividing by timeScale keeps the spin at normal speed while the game is paused with a
-		// tiny time scale.
-		float amount = speed*Time.deltaTime*60f/Time.timeScale;
+		// The unscaled delta keeps the spin at normal speed while the game is paused.
+		float amount = speed*Time.unscaledDeltaTime*60f;
 		loading_in.transform.Rotate(Vector3.forward , amount);
 		loading_out.transform.Rotate(Vector3.forward, -amount);
 	}

@@ -2,7 +2,7 @@
  * Keeps the plate list and the selected plate across scenes, restoring and saving the choice under
  * the "selected_plate" PlayerPrefs key. Only the first instance survives; later ones destroy
  * themselves in Awake. setActivePlate updates the static selection, raises OnPlateChanged to
- * listeners such as plate renderers, then saves.
+ * listeners such as plate renderers, if any, then saves.
  */
 using UnityEngine;
 
@@ -74,7 +74,8 @@ public class PlateManager : MonoBehaviour
 	public static void setActivePlate(PlateData data)
 	{
 		selectedPlate = data;
-		OnPlateChanged(data);
+		if(OnPlateChanged != null)
+			OnPlateChanged(data);
 
 		instance.saveData();
 		

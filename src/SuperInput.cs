@@ -53,8 +53,8 @@ public class LormezaInputProfile : UnityInputDeviceProfile {
 			},
 			new InputControlMapping {
 				Handle = "Keyboard Y",
-				Target = InputControlType.LeftStickX,
-				Source = KeyCodeAxis( KeyCode.UpArrow, KeyCode.DownArrow )
+				Target = InputControlType.LeftStickY,
+				Source = KeyCodeAxis( KeyCode.DownArrow, KeyCode.UpArrow )
 			}
 		};
 	}

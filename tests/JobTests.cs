@@ -14,6 +14,7 @@ public class JobTests
     public static void Start(string level)
     {
         EngineHost.Reset();
+        EnviromentController.paused = false; // statics outlive a scene, as in the engine
         PlayerPrefs.path = System.IO.Path.GetTempFileName();
         PlayerPrefs.Reload();
         Scenes.Register();
@@ -52,9 +53,20 @@ public class JobTests
         Start("CarSelection");
         Run("key LeftArrow");
         Assert.Equal(2, SelScreenCont.selected);
+        Run("hold UpArrow");
+        Run("frames 1");
+        Assert.True(SuperInput.device.Direction.Up.IsPressed);
+        Run("release UpArrow");
+        Assert.Equal(2, SelScreenCont.selected); // up is no sideways input
         Run("click Stickers");
         Run("click no-sticker");
         Assert.Equal("", PlayerPrefs.GetString("back-sticker"));
+        PlateController[] plates = EngineHost.Objects().Select(g => g.GetComponent<PlateController>()).Where(p => p != null).ToArray();
+        foreach (PlateController p in plates) p.enabled = false; // no plate renderer listens
+        Run("click Plates");
+        Run("click PlateItem(Clone) 3");
+        Assert.Equal("plate_vip", PlayerPrefs.GetString("selected_plate"));
+        foreach (PlateController p in plates) p.enabled = true;
         Run("click Plates");
         Run("click PlateItem(Clone) 2");
         Assert.Equal("plate_jeddah", PlayerPrefs.GetString("selected_plate"));
@@ -114,6 +126,15 @@ public class JobTests
         Assert.Equal(Localization.Get("control_touch"), Text("ControlDescription"));
         Run("click Resume");
         Assert.Equal(1f, Time.timeScale);
+        EnviromentController.pauseFactor = 0f; // a pause that stops time entirely
+        try
+        {
+            Run("click PauseButton");
+            Run("wait 2");
+            Assert.Equal(1f, Find("PauseAnimation").GetComponent<Animator>().speed);
+            Run("click Resume");
+        }
+        finally { EnviromentController.pauseFactor = 0.0000001f; }
         Run("click PauseButton");
         Run("click ChangeCar");
         Run("frames 1");
@@ -149,8 +170,15 @@ public class JobTests
         Run("wait 45");
         int run = EnviromentController.scoreHandler.score;
         Assert.True(run > 0);
+        int deactivated = 0;
+        Find("EndPanel").GetComponent<ActivateObject>().onDeactivated = new EventDelegate(() => deactivated++);
+        Find("HighscorePanel").GetComponent<GUI_ScoreView>().scoreSystem = null; // left unassigned: found in Start, after OnEnable
+        ScoreSystem.INSTANCE.span = "day"; // as an earlier visit leaves it, so selecting day loads nothing
+        EnviromentController.pauseFactor = 0f; // the leaderboard's pause stops time entirely
         Run("click ShowScores");
         Run("wait 1");
+        Assert.Equal(1, deactivated);
+        ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)"));
         Run("type Sami");
         Assert.Equal("Player", PlayerPrefs.GetString("player_name"));
         Run("click EditName");
@@ -158,6 +186,8 @@ public class JobTests
         Assert.Equal("Sami", PlayerPrefs.GetString("player_name"));
         Run("click SpanAll");
         ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)" && g.GetComponent<GUI_ScoreEntry>().lblName.text == "Sami"));
+        Assert.False(float.IsNaN(Find("LoadingIn").transform.localRotation.z));
+        EnviromentController.pauseFactor = 0.0000001f;
         GUI_ScoreEntry row = Find("ScoreItem(Clone)").GetComponent<GUI_ScoreEntry>();
         Assert.Equal(new[] { "1.", "Sami", run.ToString(), "sa" }, new[] { row.lblPosition.text, row.lblName.text, row.lblScore.text, row.sprFlag.spriteName });
         Assert.Equal(Color.green, row.lblName.color);
