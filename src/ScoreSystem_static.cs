@@ -57,7 +57,7 @@ public class ScoreSystem : MonoBehaviour
 			//////////
 			while(!www.isDone)
 			{
-				timeout -= Time.deltaTime / Time.timeScale;
+				timeout -= Time.unscaledDeltaTime;
 				if(timeout<=0)
 				{
 					timeout = 0;
@@ -130,6 +130,8 @@ public class ScoreSystem : MonoBehaviour
 	private IEnumerator __submitScore()
 	{
 		string uid = UniqueId.GetUniqueID();
+		string sentName = _nameToSubmit;
+		int sentScore = _scoreToSubmit;
 		
 		int hash1 = (_scoreToSubmit +server_secret)*2;
 		int hash2 = (hash1-server_secret)*4-_scoreToSubmit;
@@ -150,6 +152,11 @@ public class ScoreSystem : MonoBehaviour
 		yield return www;
 		
 		_isSubmitting = false;
+		// a score handed in while this one was under way is sent now
+		if(sentName != _nameToSubmit || sentScore != _scoreToSubmit)
+		{
+			StartCoroutine("__submitScore");
+		}
 
 		if(string.IsNullOrEmpty(www.error))
 		{

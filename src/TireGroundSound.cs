@@ -13,7 +13,7 @@ public class TireGroundSound : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(playerCar.speed < 5)
+		if(dustParticles!=null && playerCar.speed < 5)
 		{
 			dustParticles.Stop();
 		}
