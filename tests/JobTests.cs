@@ -126,6 +126,7 @@ public class JobTests
         Assert.Equal(Localization.Get("control_touch"), Text("ControlDescription"));
         Run("click Resume");
         Assert.Equal(1f, Time.timeScale);
+        float pauseFactor = EnviromentController.pauseFactor;
         EnviromentController.pauseFactor = 0f; // a pause that stops time entirely
         try
         {
@@ -134,7 +135,7 @@ public class JobTests
             Assert.Equal(1f, Find("PauseAnimation").GetComponent<Animator>().speed);
             Run("click Resume");
         }
-        finally { EnviromentController.pauseFactor = 0.0000001f; }
+        finally { EnviromentController.pauseFactor = pauseFactor; }
         Run("click PauseButton");
         Run("click ChangeCar");
         Run("frames 1");
@@ -174,6 +175,7 @@ public class JobTests
         Find("EndPanel").GetComponent<ActivateObject>().onDeactivated = new EventDelegate(() => deactivated++);
         Find("HighscorePanel").GetComponent<GUI_ScoreView>().scoreSystem = null; // left unassigned: found in Start, after OnEnable
         ScoreSystem.INSTANCE.span = "day"; // as an earlier visit leaves it, so selecting day loads nothing
+        float pauseFactor = EnviromentController.pauseFactor;
         EnviromentController.pauseFactor = 0f; // the leaderboard's pause stops time entirely
         Run("click ShowScores");
         Run("wait 1");
@@ -187,7 +189,7 @@ public class JobTests
         Run("click SpanAll");
         ScoreRules.Until(() => EngineHost.Objects().Any(g => g.name == "ScoreItem(Clone)" && g.GetComponent<GUI_ScoreEntry>().lblName.text == "Sami"));
         Assert.False(float.IsNaN(Find("LoadingIn").transform.localRotation.z));
-        EnviromentController.pauseFactor = 0.0000001f;
+        EnviromentController.pauseFactor = pauseFactor;
         GUI_ScoreEntry row = Find("ScoreItem(Clone)").GetComponent<GUI_ScoreEntry>();
         Assert.Equal(new[] { "1.", "Sami", run.ToString(), "sa" }, new[] { row.lblPosition.text, row.lblName.text, row.lblScore.text, row.sprFlag.spriteName });
         Assert.Equal(Color.green, row.lblName.color);
