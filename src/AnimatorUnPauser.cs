@@ -13,11 +13,6 @@ public class AnimatorUnPauser : MonoBehaviour
 
 	private float _initTImer = 1f;
 
-	public AnimatorUnPauser()
-	{
-
-	}
-
 	private void Start () 
 	{
 		_anim = transform.GetComponent<Animator>();

@@ -10,10 +10,6 @@ public class BGMPauseVolume : MonoBehaviour
 	public float normalVolume = 1f;
 	public float pauseVolume = 0.5f;
 
-	public BGMPauseVolume()
-	{
-	}
-
 	private void Start () 
 	{
 		audio = transform.GetComponent<AudioSource>();

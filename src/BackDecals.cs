@@ -14,10 +14,6 @@ public class BackDecals : MonoBehaviour
 
 	public bool constantUpdate = false;
 
-	public BackDecals()
-	{
-	}
-
 	private void Start () 
 	{
 		updateStuff();

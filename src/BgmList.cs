@@ -25,12 +25,6 @@ public class BgmList : SongManager
 	public bool autoPlay = true;
 
 
-	// constructor
-	//
-	public BgmList()
-	{
-	}
-
 	// Awake
 	//
 	private void Awake()

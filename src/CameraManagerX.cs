@@ -11,10 +11,6 @@ public class CameraManagerX : MonoBehaviour
 
 	private int current;
 
-	public CameraManagerX()
-	{
-	}
-
 	private void Start () 
 	{
 	}

@@ -9,10 +9,6 @@ public class CameraZRotation : MonoBehaviour
 	public Transform target;
 	public float smooth = 0.1f;	
 
-	public CameraZRotation()
-	{
-	}
-
 	private void Start () 
 	{
 	}

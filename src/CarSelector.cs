@@ -28,10 +28,6 @@ public class CarSelector : MonoBehaviour
 	public bool forceCar = false;
 	public int forcedCar = 0;
 
-	public CarSelector()
-	{
-	}
-
 	private void Awake()
 	{
 		if (!forceCar)

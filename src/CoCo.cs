@@ -7,10 +7,6 @@ using System.Security.Cryptography;
 public class CoCo : MonoBehaviour 
 {
 
-	public CoCo()
-	{
-	}
-
 	void Start()
 	{
 		StartCoroutine(myCoroutine());

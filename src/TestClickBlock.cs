@@ -9,10 +9,6 @@ public class TestClickBlock : MonoBehaviour
 	private string _id;
 	public bool block = false;
 
-	public TestClickBlock()
-	{
-	}
-
 	// Awake
 	//
 	private void Awake()
