@@ -11,7 +11,7 @@ public class AnimatorUnPauser : MonoBehaviour
 	private AnimationState _state;
 	private float _realTime;
 
-	private float _initTImer = 1f;
+	private float _initTimer = 1f;
 
 	private void Start () 
 	{
@@ -21,9 +21,9 @@ public class AnimatorUnPauser : MonoBehaviour
 	
 	private void Update () 
 	{
-		if (_initTImer > 0f)
+		if (_initTimer > 0f)
 		{
-			_initTImer -= Time.unscaledDeltaTime;
+			_initTimer -= Time.unscaledDeltaTime;
 			return;
 		}
 

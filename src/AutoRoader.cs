@@ -68,7 +68,7 @@ public class AutoRoader : MonoBehaviour {
 		}
 	}
 
-	public void addPointAt(Vector3 atPostion)
+	public void addPointAt(Vector3 atPosition)
 	{
 		//take last point and increase it
 		Vector3 v3 = Vector3.zero;
@@ -84,7 +84,7 @@ public class AutoRoader : MonoBehaviour {
 			Debug.Log ("Error at adding");
 			return;
 		}
-		v3 = atPostion;
+		v3 = atPosition;
 		Debug.Log(v3.y.ToString());
 		cps.Position = v3;
 	}

@@ -77,13 +77,13 @@ public class BgmList : SongManager
 		get { return _isPlaying && current < songs.Length ? Localization.Get(songs[current].name) : "Off"; }
 	}
 
-	public void setSongId(int idd)
+	public void setSongId(int id)
 	{
-		current = idd;
+		current = id;
 
 		// An out-of-range index is still stored, but the clip is left unchanged.
 		if (current >= 0 && current < songs.Length)
-			_src.clip = songs[idd].audio;
+			_src.clip = songs[id].audio;
 	}
 
 	public bool savedState

@@ -111,7 +111,7 @@ public class CarController : MonoBehaviour
     /// useTouchInput property.
     /// </summary>
     private static bool _useTouchControls = false;
-    private InControl.InputDevice iman;
+    private InControl.InputDevice inputDevice;
 
 	// Use this for initialization
 	private void Start ()
@@ -119,7 +119,7 @@ public class CarController : MonoBehaviour
 		// Reading the property loads the saved preference into _useTouchControls before the first
 		// Update chooses a control mode.
 		bool temp = useTouchInput;
-		iman = InControl.InputManager.ActiveDevice;
+		inputDevice = InControl.InputManager.ActiveDevice;
 	
 		_scoreHandler = EnviromentController.scoreHandler;
 
@@ -178,7 +178,7 @@ public class CarController : MonoBehaviour
 
         handleInControls();
 
-        iman = InControl.InputManager.ActiveDevice;
+        inputDevice = InControl.InputManager.ActiveDevice;
 
         // When the flag is true, steering comes from the controller, with touch overriding it.
         // Otherwise it comes from device tilt.
@@ -419,7 +419,7 @@ public class CarController : MonoBehaviour
         // The controller's x direction is replaced by the touch value whenever the screen is
         // pressed. With steeringMul 2, full right aims at 1.6 degrees, and at 60 fps the lerp
         // factor is about 0.33.
-        var kbValue = iman.Direction.X;
+        var kbValue = inputDevice.Direction.X;
         float tpValue = getTouchValue();
 
 
@@ -540,19 +540,19 @@ public class CarController : MonoBehaviour
     private void updateTires()
     {
         // spin wheels
-        float spintemp = (rigidbody.velocity.z * 0.02f);
+        float spin = (rigidbody.velocity.z * 0.02f);
         // An axis spins only when its wheelRotation component equals exactly 1. The spin per frame
         // is 2% of the world z velocity (0.5 at 25), and it is not scaled by frame time.
         foreach (Transform wheel in wheels)
         {
             if (wheelRotation.z == 1f)
-                wheel.RotateAround(wheel.forward, spintemp);
+                wheel.RotateAround(wheel.forward, spin);
 
             if (wheelRotation.x == 1f)
-                wheel.RotateAround(wheel.right, spintemp);
+                wheel.RotateAround(wheel.right, spin);
 
             if (wheelRotation.y == 1f)
-                wheel.RotateAround(wheel.up, spintemp);
+                wheel.RotateAround(wheel.up, spin);
         }
     }
 

@@ -13,7 +13,7 @@ public class CarSound : MonoBehaviour
 
     public float stopFactor = 12f;
     private AudioSource _source;
-    private bool _runnging;
+    private bool _running;
 
 	void Start () 
     {
@@ -46,8 +46,8 @@ public class CarSound : MonoBehaviour
 
     public void start()
     {
-        // _runnging makes each switch happen once, so the clip is not restarted every frame.
-        if (!_runnging)
+        // _running makes each switch happen once, so the clip is not restarted every frame.
+        if (!_running)
         {
             _source.Stop();
 
@@ -55,13 +55,13 @@ public class CarSound : MonoBehaviour
             _source.loop = true;
             _source.Play();
 
-            _runnging = true;
+            _running = true;
         }
     }
 
     public void stop()
     {
-        if (_runnging)
+        if (_running)
         {
             _source.Stop();
 
@@ -69,7 +69,7 @@ public class CarSound : MonoBehaviour
             _source.loop = false;
             _source.Play();
 
-            _runnging = false;
+            _running = false;
         }
     }
 }

@@ -314,11 +314,11 @@ public class EnviromentController : MonoBehaviour {
 	/// Both overloads go through the static instance and do nothing when no HUDText was found; the
 	/// short one uses hudColor and 0.1.
 	/// </summary>
-	public static void addHud(string text, Color c, float ss)
+	public static void addHud(string text, Color c, float stayDuration)
 	{
 		if(_instance._hud != null)
 		{
-			_instance._hud.Add(text, c, ss);
+			_instance._hud.Add(text, c, stayDuration);
 		}
 	}
 

@@ -61,14 +61,14 @@ public class MemVar  {
 	{
 		if(PlayerPrefs.HasKey(memName+"_sie") && PlayerPrefs.HasKey(memName+"_zaman") && PlayerPrefs.HasKey(memName+"_polo"))
 		{
-			float vv = PlayerPrefs.GetFloat(memName+"_sie");
+			float value = PlayerPrefs.GetFloat(memName+"_sie");
 			float hi1 = PlayerPrefs.GetFloat(memName+"_zaman");
 			float hi2 = PlayerPrefs.GetFloat(memName+"_polo");
 			
-			if(checkHash(vv,hi1,hi2))
+			if(checkHash(value,hi1,hi2))
 			{
-				assignAll(vv);
-				calcHash(vv);
+				assignAll(value);
+				calcHash(value);
 			}else{
 				// A failed check on load also overwrites the stored keys with zero.
 				assignAll(0f);
@@ -85,19 +85,19 @@ public class MemVar  {
 	}
 
 	/// <summary>
-	/// Example: vv 10 gives hash1 = (10 + 590) * 2 = 1200 and hash2 = (1200 - 590) * 4 - 10 = 2430.
+	/// Example: value 10 gives hash1 = (10 + 590) * 2 = 1200 and hash2 = (1200 - 590) * 4 - 10 = 2430.
 	/// </summary>
-	private void calcHash(float vv)
+	private void calcHash(float value)
 	{
-		hash1 = (vv+sec)*2f;
-		hash2 = (hash1-sec)*4f - vv;
+		hash1 = (value+sec)*2f;
+		hash2 = (hash1-sec)*4f - value;
 	}
 
-	private bool checkMulti(float iss)
+	private bool checkMulti(float value)
 	{
 		for(int i=0;i < cnt;i++)
 		{
-			if(_vars[i] != iss){return false;}
+			if(_vars[i] != value){return false;}
 		}
 
 		return true;

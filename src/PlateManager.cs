@@ -92,11 +92,11 @@ public class PlateManager : MonoBehaviour
 	}
 	public static PlateData getPlateById(string id)
 	{
-		foreach(PlateData to in plates)
+		foreach(PlateData plate in plates)
 		{
-			if(to.id == id)
+			if(plate.id == id)
 			{
-				return to;
+				return plate;
 			}
 		}
 		return null;

@@ -85,12 +85,12 @@ public class ScoreSystem : MonoBehaviour
 					{
 						//bullet proof
 						if(string.IsNullOrEmpty(entry)) continue;
-						string[] ee = entry.Split(',');
+						string[] fields = entry.Split(',');
 						ScoreEntry ent = new ScoreEntry();
-						ent.name = ee[0];
-						ent.score = int.Parse(ee[1]);		
-						ent.country = ee[2].ToLower();
-						ent.isYou = ee[3] == "1"?true: false;
+						ent.name = fields[0];
+						ent.score = int.Parse(fields[1]);		
+						ent.country = fields[2].ToLower();
+						ent.isYou = fields[3] == "1"?true: false;
 						ent.position = counter;
 						score_list.Add(ent);
 						counter++;

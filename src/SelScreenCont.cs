@@ -19,10 +19,10 @@ public class SelScreenCont : MonoBehaviour {
 	public string gameplay_wide = "GameScene";
 	public string gameplay_square = "GameSceneBB2";
 	public bool squareMode = false;
-	InControl.InputDevice iman;
+	InControl.InputDevice inputDevice;
 	// Use this for initialization
 	void Start () {
-		iman = InControl.InputManager.ActiveDevice;
+		inputDevice = InControl.InputManager.ActiveDevice;
 	}
 	
 	// Update is called once per frame

@@ -109,7 +109,7 @@ public class StickerSel : MonoBehaviour {
 		}
 	}
 
-	void addItem(string strickerName)
+	void addItem(string stickerName)
 	{
 
 		GameObject go = Instantiate(stickerItemPrefab) as GameObject;
@@ -126,8 +126,8 @@ public class StickerSel : MonoBehaviour {
 		localPos.x = _itemCount *90;
 		localPos.y = 90;
 		script.transform.localPosition = localPos;
-		script.spr.spriteName = strickerName;
-		go.name = strickerName;
+		script.spr.spriteName = stickerName;
+		go.name = stickerName;
 		_stickerItems.Add(script);
 		_itemCount++;
 	}

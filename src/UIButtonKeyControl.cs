@@ -9,7 +9,7 @@ public class UIButtonKeyControl : MonoBehaviour
 	}
 
 	//input-wrapper
-	InControl.InputDevice iman;
+	InControl.InputDevice inputDevice;
 	public InControl.InputControlType inputType;
 	public bool useMulti;
 	public InControl.InputControlType[] multiInput;
@@ -17,13 +17,13 @@ public class UIButtonKeyControl : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-		iman = SuperInput.device;
+		inputDevice = SuperInput.device;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if(inputType!=InControl.InputControlType.None)
-			if(iman.GetControl(inputType).WasPressed)
+			if(inputDevice.GetControl(inputType).WasPressed)
 			{
 				doAction();
 			}
@@ -31,7 +31,7 @@ public class UIButtonKeyControl : MonoBehaviour
 		if(useMulti)
 		{
 			foreach (InControl.InputControlType  key in multiInput) {
-				if(iman.GetControl(key).WasPressed)
+				if(inputDevice.GetControl(key).WasPressed)
 				{
 					doAction();
 				}
@@ -41,10 +41,10 @@ public class UIButtonKeyControl : MonoBehaviour
 		{
 			switch(direction)
 			{
-			case DirectionInput.Left : if(iman.Direction.Left.WasPressed) doAction(); break;
-			case DirectionInput.Right : if(iman.Direction.Right.WasPressed) doAction(); break;
-			case DirectionInput.Up : if(iman.Direction.Up.WasPressed) doAction(); break;
-			case DirectionInput.Down : if(iman.Direction.Down.WasPressed) doAction(); break;
+			case DirectionInput.Left : if(inputDevice.Direction.Left.WasPressed) doAction(); break;
+			case DirectionInput.Right : if(inputDevice.Direction.Right.WasPressed) doAction(); break;
+			case DirectionInput.Up : if(inputDevice.Direction.Up.WasPressed) doAction(); break;
+			case DirectionInput.Down : if(inputDevice.Direction.Down.WasPressed) doAction(); break;
 			}
 		}
 	}
