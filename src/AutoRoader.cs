@@ -103,7 +103,6 @@ public class AutoRoader : MonoBehaviour {
 	public void extendRoadRandomSineBased()
 	{
 		_spreadSinFactor += Random.Range(spreadIntensityMin,spreadIntensityMax);
-		float actualSpread = roadRandomSpread * 0.5f;
 		float randomN = Mathf.Sin(_spreadSinFactor)*spreadFactor;
 		Vector3 offset =  new Vector3(randomN,0, roadLength + extendLength);
 		

@@ -36,7 +36,7 @@ public class BgmList : SongManager
 	// Use this for initialization
 	void Start () 
 	{
-		if (autoPlay && savedState == true)
+		if (autoPlay && savedState)
 		{
 			play();
 		}

@@ -157,7 +157,7 @@ public class CarController : MonoBehaviour
         set
         {
             Debug.Log("setting to: " + value.ToString());
-            int val = (value == true) ? 1 : 0;
+            int val = value ? 1 : 0;
             PlayerPrefs.SetInt("useTouchInput", val);
             
             _useTouchControls = value;
@@ -396,7 +396,7 @@ public class CarController : MonoBehaviour
                 {
                     foreach (var item in collision.contacts)
                     {
-                        if (item.thisCollider is WheelCollider == false)
+                        if (!(item.thisCollider is WheelCollider))
                         {
                             if (item.otherCollider.tag != "player")
                             {
@@ -540,7 +540,7 @@ public class CarController : MonoBehaviour
     private void updateTires()
     {
         // spin wheels
-        float spin = (rigidbody.velocity.z * 0.02f);
+        float spin = rigidbody.velocity.z * 0.02f;
         // An axis spins only when its wheelRotation component equals exactly 1. The spin per frame
         // is 2% of the world z velocity (0.5 at 25), and it is not scaled by frame time.
         foreach (Transform wheel in wheels)
@@ -606,9 +606,7 @@ public class CarController : MonoBehaviour
     private void stablizeCar()
     {
 
-        float angleOffset = 0f;
-
-        angleOffset = Mathf.DeltaAngle(this.transform.localEulerAngles.z, _stabTargetAngle);
+        float angleOffset = Mathf.DeltaAngle(this.transform.localEulerAngles.z, _stabTargetAngle);
 
         stabValue = angleOffset;
 
@@ -625,9 +623,7 @@ public class CarController : MonoBehaviour
     private void snapCarToGround()
     {
         
-        float angleOffset = 0f;
-
-        angleOffset = Mathf.DeltaAngle(this.transform.localEulerAngles.z, 0f);
+        float angleOffset = Mathf.DeltaAngle(this.transform.localEulerAngles.z, 0f);
 
         stabValue = angleOffset;
 

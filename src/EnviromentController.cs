@@ -251,7 +251,7 @@ public class EnviromentController : MonoBehaviour {
 
 		// Broadcasts OnReset to the other components on this GameObject; missing receivers raise
 		// no error.
-		base.SendMessage("OnReset", SendMessageOptions.DontRequireReceiver);
+		SendMessage("OnReset", SendMessageOptions.DontRequireReceiver);
 
 		_saherFactor = 0;
 		_saherTimer = 0;

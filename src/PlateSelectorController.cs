@@ -52,7 +52,7 @@ public class PlateSelectorController : MonoBehaviour
         obj.transform.SetParent(this.transform);
         // Scale is reset after parenting because SetParent keeps world scale by default, which
         // would resize the item under a scaled UI root.
-        obj.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
+        obj.transform.localScale = Vector3.one;
         _grid.AddChild(obj.transform);
     }
 

@@ -90,7 +90,7 @@ public class ScoreSystem : MonoBehaviour
 						ent.name = fields[0];
 						ent.score = int.Parse(fields[1]);		
 						ent.country = fields[2].ToLower();
-						ent.isYou = fields[3] == "1"?true: false;
+						ent.isYou = fields[3] == "1";
 						ent.position = counter;
 						score_list.Add(ent);
 						counter++;

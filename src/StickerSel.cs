@@ -69,12 +69,10 @@ public class StickerSel : MonoBehaviour {
 	void populateItems()
 	{
 		//create sticker items on scoller
-		int realCount = 0;
 		foreach (UISpriteData sprite_item in _sprites)
 		{
 			if(sprite_item.name == "no-sticker") continue;
 			addItem(sprite_item.name);
-			realCount++;
 		
 		}
 		scrollView.ResetPosition();
@@ -120,7 +118,7 @@ public class StickerSel : MonoBehaviour {
 		script.transform.parent =scrollView.transform;
 		script.spr.width = 80;
 		script.spr.height = 80;
-		script.transform.localScale = new Vector3(1,1,1);
+		script.transform.localScale = Vector3.one;
 		
 		Vector3 localPos = Vector3.zero;
 		localPos.x = _itemCount *90;

@@ -27,7 +27,7 @@ public class UIPauseStater : MonoBehaviour {
 		if(action == PauseStateAction.DisableButton)
 		{
 			UIButton btn = transform.GetComponent<UIButton>();
-			btn.isEnabled = _isPaused == enableOnPause?true:false;
+			btn.isEnabled = _isPaused == enableOnPause;
 		}
 	}
 }
