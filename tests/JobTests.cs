@@ -63,9 +63,12 @@ public class JobTests
         Assert.Equal("", PlayerPrefs.GetString("back-sticker"));
         PlateController[] plates = EngineHost.Objects().Select(g => g.GetComponent<PlateController>()).Where(p => p != null).ToArray();
         foreach (PlateController p in plates) p.enabled = false; // no plate renderer listens
+        int closed = 0;
+        Find("PlatePanel").GetComponent<ActivateObject>().onDeactivated = new EventDelegate(() => closed++);
         Run("click Plates");
         Run("click PlateItem(Clone) 3");
         Assert.Equal("plate_vip", PlayerPrefs.GetString("selected_plate"));
+        Assert.Equal(1, closed); // the item closes the panel
         foreach (PlateController p in plates) p.enabled = true;
         Run("click Plates");
         Run("click PlateItem(Clone) 2");

@@ -151,7 +151,8 @@ namespace UnityEngine
             Time.unscaledDeltaTime = frameTime;
             Time.realtimeSinceStartup += frameTime;
             earlyUpdate?.Invoke();
-            each(b => { if (!b.started) { b.started = true; Call(b, "Start"); } });
+            // Objects made by a Start get theirs in the same frame too.
+            for (bool more = true; more;) { more = false; each(b => { if (!b.started) { more = b.started = true; Call(b, "Start"); } }); }
 
             fixedAccumulator += frameTime * Time.timeScale;
             int steps = 0;
